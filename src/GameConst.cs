@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class GameConst {
+	public	const	int				USERID = 216;
+}
