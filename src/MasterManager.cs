@@ -216,7 +216,8 @@ public class MasterManager : Immortal<MasterManager> {
         if(0 > tCoin) {
             tCoin = 0;
         }
-        PlayerPrefs.SetInt("Coin", tCoin);
+        StorageColor sc = (StorageColor)Immortal<MasterChildBase>.GetInstance();
+        sc.AddCoin(tCoin - sc.coin);
     }
     
 }

@@ -88,6 +88,7 @@ public class SceneRoot_Home : SceneRootBase
 	}
 	
 	public void SetCoin(){
+		coinText.SetNumber(PlayerPrefs.GetInt("Coin"));
 	}
 	public void DelayInit()
 	{
@@ -179,6 +180,7 @@ public class SceneRoot_Home : SceneRootBase
 		// Both checks run every frame, so the buttons follow heart count and ad loading without
 		// events.
 		GachaCheck();
+		ShowHeart();
 		VideoCheck();
 
 	}
@@ -216,7 +218,7 @@ public class SceneRoot_Home : SceneRootBase
 		if(100 <= coin){
 			//いったんコインをマイナス
 			coin -= 100;
-			PlayerPrefs.SetInt("Coin",coin);
+			((StorageColor)Immortal<MasterChildBase>.GetInstance()).UseCoin(100);
 			PlayerPrefs.SetInt("Heart",5);
 			
 			coinText.SetNumber(coin);

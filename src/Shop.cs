@@ -19,7 +19,7 @@ public class Shop : MonoBehaviour {
 	}
 
 	public	void	SetCurrentCoin () {
-		currentCoinText.text = "" + PlayerPrefs.GetInt("coin");
+		currentCoinText.text = "" + PlayerPrefs.GetInt("Coin");
 	}
 
 	public	void	BuyProduct0 () {

@@ -33,7 +33,7 @@ public class StorageColor : StorageManager
 	
 	void Awake()
 	{
-		coin = PlayerPrefs.GetInt("coin");
+		coin = PlayerPrefs.GetInt("Coin");
 	}
 	public void SetCoin(){
 		GameObject go = GameObject.Find("Youhave");
@@ -41,7 +41,7 @@ public class StorageColor : StorageManager
 	}
 	public void AddCoin(int c){
 		coin += c;
-		PlayerPrefs.SetInt("coin",coin);
+		PlayerPrefs.SetInt("Coin",coin);
 		SetCoin();
 	}
 	public bool UseCoin(int c){
@@ -51,7 +51,7 @@ public class StorageColor : StorageManager
 			return false;
 		}
 		coin -= c;
-		PlayerPrefs.SetInt("coin",coin);
+		PlayerPrefs.SetInt("Coin",coin);
 		SetCoin();
 		return true;
 	}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// 表示位置と画面外の間をスライドするパネル。表示位置はAwake時の位置
+/// </summary>
+public class FloatUIObject : MonoBehaviour {
+	// 画面外の位置（表示位置からのずれ）
+	public Vector3 outOffset = new Vector3(0, 2000, 0);
+	// 最初は画面外に置いておくか
+	public bool isOutOnAwake;
+	public float moveTime = 0.3f;
+
+	Vector3 inPosition;
+	Vector3 fromPosition;
+	Vector3 toPosition;
+	float timer;
+
+	void Awake() {
+		inPosition = transform.localPosition;
+		if(isOutOnAwake) {
+			ForceOutImmediate();
+		}
+	}
+
+	public void ForceIn() {
+		Move(inPosition);
+	}
+
+	public void ForceOut() {
+		Move(inPosition + outOffset);
+	}
+
+	public void ForceOutImmediate() {
+		ForceOut();
+		timer = 0;
+		transform.localPosition = toPosition;
+	}
+
+	void Move(Vector3 target) {
+		fromPosition = transform.localPosition;
+		toPosition = target;
+		timer = moveTime;
+	}
+
+	void Update() {
+		if(timer > 0) {
+			timer -= Time.deltaTime;
+			transform.localPosition = Vector3.Lerp(toPosition, fromPosition, timer / moveTime);
+		}
+	}
+}
