@@ -38,6 +38,24 @@ public static class Scenes
 		Shop shop = root.Pop_Shop.AddComponent<Shop>();
 		Fill(shop, shop.transform, "currentCoinText", "PriceText:3", "-HideBG", "!OnTermsPopUp");
 		UI("NendAdBanner", null).gameObject.AddComponent<NendAdBanner>();
+		Buttons(back, "OnTimeAttack", "OnEndless", "OnCharacter", "PopShop", "PopOption", "PopHeart", "PopRanking");
+		Buttons(root.GachaBtn, "GotoGacha");
+		SpriteSwicher blink = root.VideoButton.AddComponent<SpriteSwicher>();
+		blink.targetImage = root.VideoButton.AddComponent<Image>();
+		blink.sprite1 = new Sprite { name = "VideoOn" };
+		blink.sprite2 = new Sprite { name = "VideoOff" };
+		blink.switchTime = 0.5f;
+		Tool_UVScrollController sky = UI("BG", back).gameObject.AddComponent<Tool_UVScrollController>();
+		sky.gameObject.AddComponent<RawImage>();
+		sky.shadertype = Tool_UVScrollController.UV_ShaderTypeEnum.UI;
+		sky.MainMapSpeedU = 0.05f;
+		root.ReviewButton.AddComponent<iOSAndroidPositionController>().isAndroid = true;
+		root.ReviewButton.GetComponent<iOSAndroidPositionController>().pos = new Vector3(0, -300, 0);
+		iOSAndroidSwitcher badge = UI("StoreBadge", back).gameObject.AddComponent<iOSAndroidSwitcher>();
+		badge.image = badge.gameObject.AddComponent<Image>();
+		badge.AndroidSprite = new Sprite { name = "GooglePlay" };
+		badge.IOSSprite = new Sprite { name = "AppStore" };
+		UI("RestoreButton", shop.transform).gameObject.AddComponent<iOSAndroidSwitcher>().isDestroyOnAndroid = true;
 	}
 
 	static void Game()
@@ -67,8 +85,39 @@ public static class Scenes
 		}
 		root.EnemyPrefabs = Enumerable.Range(1, Enemies).Select(i => Beast("Enemy_" + i.ToString("D2"), "Enemy")).ToArray();
 		GameObject kill = UI("KillEffect", null).gameObject;
+		kill.AddComponent<ParticleSystem>();
+		kill.AddComponent<Renderer>();
+		Tool_ModelScaler burst = kill.AddComponent<Tool_ModelScaler>();
+		burst.isParticle = true;
+		burst.scaleSpeed = new Vector3(0, 2, 0);
+		Tool_ColorController_ForTintColor fade = kill.AddComponent<Tool_ColorController_ForTintColor>();
+		fade.From = Color.white;
+		fade.To = new Color(1, 1, 1, 0);
+		fade.Timer = 1;
 		Host.Prefab(kill);
+		foreach (GameObject coin in new[] { root.CoinEffect1, root.CoinEffect3 })
+		{
+			Tool_ModelScaler grow = coin.AddComponent<Tool_ModelScaler>();
+			grow.scaleSpeed = new Vector3(1, 1, 0);
+			grow.loopTime = 0.5f;
+		}
+		root.MusoEffect1.AddComponent<Renderer>();
+		Tool_ColorController_ForMainColor glow = root.MusoEffect1.AddComponent<Tool_ColorController_ForMainColor>();
+		glow.From = new Color(1, 1, 1, 0);
+		glow.To = Color.white;
+		glow.WaitTimer = 0.2f;
+		glow.Timer = 0.5f;
+		Tool_UVScrollController clouds = UI("Clouds", back).gameObject.AddComponent<Tool_UVScrollController>();
+		clouds.gameObject.AddComponent<Renderer>();
+		clouds.MainMapSpeedU = 0.1f;
 		UI("FlickInput", null).gameObject.AddComponent<FlickInput>();
+		UI("TouchArea", null).gameObject.AddComponent<IgnoreTouch>();
+		for (int i = 0; i < 4; i++)
+		{
+			FlickButton direction = UI("FlickButton" + i, back).gameObject.AddComponent<FlickButton>();
+			direction.gameObject.AddComponent<Image>();
+			direction.ID = i;
+		}
 	}
 
 	static void Character()
@@ -82,6 +131,9 @@ public static class Scenes
 		setImage.btn = parts.gameObject.AddComponent<IconButton>();
 		setImage.btn.Lock = UI("Lock", parts).gameObject;
 		root.GridParts = Host.Prefab(parts.gameObject);
+		Buttons(back, "OnBackPressed");
+		Buttons(root.BuyBtn, "OnBuyPressed");
+		Buttons(root.SelectBtn, "OnSelectPressed");
 	}
 
 	static void Gacha()
@@ -90,6 +142,18 @@ public static class Scenes
 		SceneRoot_Gacha root = Root<SceneRoot_Gacha>();
 		Fill(root, back, "PreyButton", "-CloseButton", "BackButton", "Prey1", "-Prey2", "-G5", "-G20", "-G100", "-G5C", "-G20C", "-G100C",
 			"*G5Effect", "*G20Effect", "*G100Effect");
+		Buttons(root.PreyButton, "OnPreyPressed");
+		Buttons(root.BackButton, "OnBackPressed");
+		foreach (GameObject effect in new[] { root.G5Effect, root.G20Effect, root.G100Effect })
+		{
+			Tool_MoveRotateAnimation fly = effect.AddComponent<Tool_MoveRotateAnimation>();
+			fly.moveTarget = new Vector3(0, 200, 0);
+			fly.moveTime = 1;
+			fly.loopTypeMove = iTween.LoopType.loop;
+			fly.rotateTarget = new Vector3(0, 0, 180);
+			fly.rotateTime = 0.5f;
+			fly.loopTypeRotate = iTween.LoopType.pingPong;
+		}
 	}
 
 	static void Result()
@@ -97,6 +161,7 @@ public static class Scenes
 		Transform back = Common();
 		SceneRoot_Result root = Root<SceneRoot_Result>();
 		Fill(root, back, "coinText", "maxScoreText", "currentScoreText", "-CoinEffect", "!Pop_Review", "!Pop_Tweet", "textureTweet");
+		Buttons(back, "OnHome", "OnRetry", "OnCharacter");
 	}
 
 	/// <summary>What every scene holds: the master, the back and front panels, the ad plug-in, Youhave, the friends.</summary>
@@ -155,6 +220,18 @@ public static class Scenes
 		anim.isReverse = new[] { false, true, false, true };
 		anim.ChangeTimer = 0.2f;
 		return Host.Prefab(beast);
+	}
+
+	/// <summary>A Button for each method, wired to the scene root as in the scene file, with its click sound.</summary>
+	static void Buttons(Component parent, params string[] methods)
+	{
+		foreach (string method in methods) Buttons(UI(method + "Button", parent.transform).gameObject, method);
+	}
+
+	static void Buttons(GameObject button, string method)
+	{
+		button.AddComponent<Button>().onClick.AddListener(() => GameObject.Find(TallenorLibCore.SceneRootObjectName).SendMessage(method));
+		button.AddComponent<ButtonSE>();
 	}
 
 	static T Root<T>() where T : SceneRootBase
