@@ -14,8 +14,18 @@ public class FloatUIObject : MonoBehaviour {
 	Vector3 fromPosition;
 	Vector3 toPosition;
 	float timer;
+	bool isInitialized;
 
 	void Awake() {
+		Initialize();
+	}
+
+	// Awakeより先にForceInなどを受けた時もここで表示位置を決める
+	void Initialize() {
+		if(isInitialized) {
+			return;
+		}
+		isInitialized = true;
 		inPosition = transform.localPosition;
 		if(isOutOnAwake) {
 			ForceOutImmediate();
@@ -37,6 +47,7 @@ public class FloatUIObject : MonoBehaviour {
 	}
 
 	void Move(Vector3 target) {
+		Initialize();
 		fromPosition = transform.localPosition;
 		toPosition = target;
 		timer = moveTime;
