@@ -1,14 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// 表示位置と画面外の間をスライドするパネル。表示位置はAwake時の位置
+/// 表示位置と画面外の間をスライドするパネル。表示位置は最初の位置
 /// </summary>
 public class FloatUIObject : MonoBehaviour {
-	// 画面外の位置（表示位置からのずれ）
-	public Vector3 outOffset = new Vector3(0, 2000, 0);
 	// 最初は画面外に置いておくか
 	public bool isOutOnAwake;
-	public float moveTime = 0.3f;
+
+	// 画面外の位置（表示位置からのずれ）と、スライドにかける秒数
+	Vector3 outOffset = new Vector3(0, 2000, 0);
+	float moveTime = 0.3f;
 
 	Vector3 inPosition;
 	Vector3 fromPosition;
