@@ -65,9 +65,10 @@ public class GameTests
 			Assert.Equal(e.direction == Direction.UP_RIGHT || e.direction == Direction.UP_LEFT, p.y > 0);
 			Assert.Equal(e.direction == Direction.UP_RIGHT || e.direction == Direction.DOWN_RIGHT, p.x > 0);
 		}
-		float before = Distance(enemies[0]);
+		Character newest = enemies.Last();
+		float before = Distance(newest);
 		Player.Frames(1);
-		Assert.True(Distance(enemies[0]) < before);
+		Assert.True(Distance(newest) < before);
 		Assert.True(root.createTime < 1);
 	}
 
