@@ -80,6 +80,6 @@ public class CharacterGachaTests
 		Player.Frames(0.5f);
 		Application.LoadLevel("home");
 		Player.Frames(0.5f);
-		Assert.Single(Play.Log.ToString().Split('\n').Where(l => l.StartsWith("Interstitial ad shown")));
+		Assert.Equal(1, Play.Count("Interstitial ad shown"));
 	}
 }

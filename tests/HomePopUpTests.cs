@@ -11,8 +11,6 @@ public class HomePopUpTests
 		return Play.Root<SceneRoot_Home>();
 	}
 
-	static int Count(string line) { return Play.Log.ToString().Split('\n').Count(l => l.StartsWith(line)); }
-
 	[Fact]
 	public void OptionsTurnSoundMusicAndVibrationOffAndOn()
 	{
@@ -179,10 +177,10 @@ public class HomePopUpTests
 			Player.Frames(0.3f);
 			Assert.True(Play.Root<SceneRoot_Home>().ResultPanel.activeSelf);
 		}
-		Assert.Equal(2, Count("Interstitial ad shown"));
+		Assert.Equal(2, Play.Count("Interstitial ad shown"));
 		Play.Storage.isInterStitialGacha = true;
 		Application.LoadLevel("home");
 		Player.Frames(0.3f);
-		Assert.Equal(3, Count("Interstitial ad shown"));
+		Assert.Equal(3, Play.Count("Interstitial ad shown"));
 	}
 }

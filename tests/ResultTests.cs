@@ -11,8 +11,6 @@ public class ResultTests
 		return Play.Root<SceneRoot_Result>();
 	}
 
-	static int Count(string line) { return Play.Log.ToString().Split('\n').Count(l => l.StartsWith(line)); }
-
 	[Fact]
 	public void TheCoinsCountUpByTwelveThenByOneWithTheBestOfTheMode()
 	{
@@ -48,7 +46,7 @@ public class ResultTests
 	{
 		Play.Fresh();
 		for (int i = 0; i < 4; i++) Open();
-		Assert.Equal(1, Count("Interstitial shown"));
+		Assert.Equal(1, Play.Count("Interstitial shown"));
 		SceneRoot_Result root = Open();
 		Player.Frames(0.5f);
 		Assert.True(Play.Shown(root.Pop_Review));
@@ -60,7 +58,7 @@ public class ResultTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Review"));
 		for (int i = 0; i < 5; i++) Open();
 		Assert.False(Play.Shown(Play.Root<SceneRoot_Result>().Pop_Review));
-		Assert.Equal(4, Count("Interstitial shown"));
+		Assert.Equal(4, Play.Count("Interstitial shown"));
 	}
 
 	[Fact]

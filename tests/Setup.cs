@@ -28,5 +28,6 @@ static class Play
 	public static bool Shown(Component panel) { return panel.transform.localPosition.y < 1000; }
 	public static bool Shown(GameObject panel) { return Shown(panel.transform); }
 	public static string Messages { get { return string.Join("|", UnityEngine.Object.FindObjectsOfType<TopMessage>().Select(m => m.text.text)); } }
+	public static int Count(string logLine) { return Log.ToString().Split('\n').Count(l => l.StartsWith(logLine)); }
 	public static bool Sounded(string sound) { return GameObject.Find(sound + "(Clone)"); }
 }
