@@ -71,7 +71,7 @@ public static class Player
 		return go;
 	}
 
-	/// <summary>The loaded scene and what is on screen: each active Text, number display and beast (its direction and distance).</summary>
+	/// <summary>The loaded scene and what is on screen: each active Text, number display and beast (its direction, distance and frame's cell).</summary>
 	public static string Screen()
 	{
 		List<string> shown = new List<string>();
@@ -80,7 +80,8 @@ public static class Player
 			Vector3 p = c.transform.position;
 			if (Math.Abs(p.x) > 400 || Math.Abs(p.y) > 700) continue;
 			if (c is Text text) shown.Add(c.name + "=" + text.text.Replace("\n", " "));
-			if (c is Character beast) shown.Add(c.name + "=" + beast.direction + " " + (int)((RectTransform)c.transform).anchoredPosition3D.magnitude);
+			if (c is Character beast) shown.Add(c.name + "=" + beast.direction + " " + (int)((RectTransform)c.transform).anchoredPosition3D.magnitude
+				+ " uv " + c.GetComponent<RawImage>().uvRect.x + "," + c.GetComponent<RawImage>().uvRect.y);
 			if (c is NumberDisplay number) shown.Add(c.name + "=" + string.Concat(number.Number.Where(i => i.color.a > 0).Select(i => i.overrideSprite ? i.overrideSprite.name : "")));
 		}
 		return "[" + Application.loadedLevelName + "] " + string.Join(" | ", shown);

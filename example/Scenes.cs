@@ -40,6 +40,7 @@ public static class Scenes
 		UI("NendAdBanner", null).gameObject.AddComponent<NendAdBanner>();
 		Buttons(back, "OnTimeAttack", "OnEndless", "OnCharacter", "PopShop", "PopOption", "PopHeart", "PopRanking");
 		Buttons(root.GachaBtn, "GotoGacha");
+		root.model = Enumerable.Range(1, Friends).Select(i => Model("Model_" + i.ToString("D3"))).ToArray();
 		SpriteSwicher blink = root.VideoButton.AddComponent<SpriteSwicher>();
 		blink.targetImage = root.VideoButton.AddComponent<Image>();
 		blink.sprite1 = new Sprite { name = "VideoOn" };
@@ -219,7 +220,20 @@ public static class Scenes
 		anim.AnimationConst = new[] { "0-1", "2-3", "4-5", "6-7" };
 		anim.isReverse = new[] { false, true, false, true };
 		anim.ChangeTimer = 0.2f;
+		// One 4 x 2 sprite sheet on a RawImage holds the eight frames.
+		beast.AddComponent<RawImage>();
+		anim.isRawImage = true;
+		anim.XSlice = 4;
+		anim.YSlice = 2;
 		return Host.Prefab(beast);
+	}
+
+	/// <summary>A friend's 3D model prefab for the home screen: a blank renderer at half scale.</summary>
+	static GameObject Model(string name)
+	{
+		GameObject model = new GameObject(name, typeof(Renderer));
+		model.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+		return Host.Prefab(model);
 	}
 
 	/// <summary>A Button for each method, wired to the scene root as in the scene file, with its click sound.</summary>

@@ -70,4 +70,22 @@ public class ComponentTests
 		Player.Frames(1.05f);
 		Assert.InRange(GameObject.Find("Clouds").GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").x, 0.09f, 0.11f);
 	}
+
+	[Fact]
+	public void ABeastsFramesStepFromCellToCellOfItsSpriteSheet()
+	{
+		Play.Fresh("main");
+		Player.Frames(0.3f);
+		TALLENOR_UVAnimation friend = GameObject.Find("Friend_001(Clone)").GetComponent<TALLENOR_UVAnimation>();
+		RawImage sheet = friend.GetComponent<RawImage>();
+		int frame = friend.currentFrame;
+		float x = sheet.uvRect.x;
+		Player.Frames(0.2f);
+		Assert.NotEqual(frame, friend.currentFrame);
+		Assert.NotEqual(x, sheet.uvRect.x);
+		friend.ShowFrame(2);
+		Assert.Equal(new[] { 0.5f, 0.5f, 0.25f, 0.5f }, new[] { sheet.uvRect.x, sheet.uvRect.y, sheet.uvRect.width, sheet.uvRect.height });
+		friend.ShowFrame(5);
+		Assert.Equal(new[] { 0.25f, 0f }, new[] { sheet.uvRect.x, sheet.uvRect.y });
+	}
 }

@@ -30,6 +30,19 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void Load3DReplacesTheModelUnderMotherWithATenTimesCopy()
+	{
+		Play.Fresh();
+		SceneRoot_Home home = Play.Root<SceneRoot_Home>();
+		Player.Run("Load3D 2");
+		Player.Run("Load3D 3");
+		Transform[] shown = home.Mother.GetComponentsInChildren<Transform>();
+		Assert.Equal(2, shown.Length);
+		Assert.Equal("Model_004(Clone)", shown[1].name);
+		Assert.Equal(home.model[3].transform.localScale.x * 10, shown[1].localScale.x);
+	}
+
+	[Fact]
 	public void TimeAttackSpendsAHeartOrShowsThereIsNone()
 	{
 		Play.Fresh();
