@@ -210,7 +210,7 @@ public static class Scenes
 		return Host.Prefab(message.gameObject);
 	}
 
-	/// <summary>A friend or enemy prefab: Character, its animation with one entry per direction, a RectTransform.</summary>
+	/// <summary>A friend or enemy prefab: Character, its animation with one entry per direction on a 4 x 2 sheet of eight frames on its RawImage, a RectTransform.</summary>
 	static GameObject Beast(string name, string tag)
 	{
 		GameObject beast = UI(name, null).gameObject;
@@ -220,7 +220,6 @@ public static class Scenes
 		anim.AnimationConst = new[] { "0-1", "2-3", "4-5", "6-7" };
 		anim.isReverse = new[] { false, true, false, true };
 		anim.ChangeTimer = 0.2f;
-		// One 4 x 2 sprite sheet on a RawImage holds the eight frames.
 		beast.AddComponent<RawImage>();
 		anim.isRawImage = true;
 		anim.XSlice = 4;
