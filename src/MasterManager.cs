@@ -154,17 +154,17 @@ public class MasterManager : Immortal<MasterManager> {
         string ltime = PlayerPrefs.GetString("LastTicketUpdateTime");
         System.DateTime lastTime = System.DateTime.Parse(ltime);
         System.TimeSpan ago = nowTime - lastTime;
-        // About 115 days; an elapsed time past this, or a clock set backwards far enough to look
-        // that large, resets to one ticket and a fresh countdown.
+        // About 115 days; an elapsed time past this gives an empty count one ticket and starts a
+        // fresh countdown.
         if(9999999 < ago.TotalSeconds) {
-            PlayerPrefs.SetInt("Heart", 1);
+            PlayerPrefs.SetInt("Heart", System.Math.Max(1, PlayerPrefs.GetInt("Heart")));
             SetTicketUpdateTime();
             return;
         }
-        // 6 * 60 * 60 = 21600 seconds; after that the count is set to 1, not raised by 1.
+        // 6 * 60 * 60 = 21600 seconds; after that an empty count is set to 1, and a larger one stays.
         if(6 * 60 * 60 <= ago.TotalSeconds ) {
             Debug.Log("Get Ticket");
-            int h = 1;
+            int h = System.Math.Max(1, PlayerPrefs.GetInt("Heart"));
             PlayerPrefs.SetInt("Heart", h);
             SetTicketUpdateTime();
         }

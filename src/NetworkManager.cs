@@ -43,7 +43,7 @@ public class NetworkManager : MasterChildBase {
                 Debug.Log("FindCache");
                 req = GetInstance<NetworkManager>().GetCache(url);
                 // A finished bundle is handed back from the cache without downloading again.
-                success(req.www);
+                if (success != null) success(req.www);
                 return;
             } else {
                 Debug.Log("Now Downloading");
@@ -111,10 +111,11 @@ public class NetworkManager : MasterChildBase {
 
 	public void Unload() {
         foreach (var req in reqDict) {
-			// Unloads every cached bundle together with the objects loaded from it, but leaves the
-			// entries in the dictionary.
+			// Unloads every cached bundle together with the objects loaded from it; the entries are
+			// dropped after, so the next request for a url downloads it again.
 			req.Value.www.assetBundle.Unload (true);
 		}
+		reqDict.Clear ();
 	}
 
 	public bool IsContainsURL(string url) {

@@ -44,7 +44,7 @@ public class PlayButton : MonoBehaviour {
 		if (loaded) {
 			/* 動画再生のスタート */
 			SoundManager.GetInstance().PauseBGM();
-			AdstirVideoReward.OnComplete = onCompleteAction;
+			AdstirVideoReward.OnComplete = onCompleteAction + OnComplete;
 			AdstirVideoReward.Show (spot);
 		}
 	}

@@ -23,6 +23,7 @@ public class Shaker : MonoBehaviour
 	{
 		ShakeTimer		=	timer;
 		ShakeStrength	=	strength;
+		CancelInvoke	("CameraShake");
 		InvokeRepeating ("CameraShake",	0.0f, frequency);
 	}
 

@@ -17,6 +17,7 @@ public class Tool_ModelScaler : MonoBehaviour {
 	private float loopTimer = 0;
 	
 	bool isScaleStart = false;
+	int scaledFrame = -1;
 
 	void Start () {
 
@@ -64,8 +65,9 @@ public class Tool_ModelScaler : MonoBehaviour {
 	}
 
 	public void OnWillRenderObject() {
-		if (!isScaleStart)
+		if (!isScaleStart || scaledFrame == Time.frameCount)
 			return;
+		scaledFrame = Time.frameCount;
 
 		InitIfNeed();
 		
@@ -73,8 +75,8 @@ public class Tool_ModelScaler : MonoBehaviour {
 		
 		for (int i = 0; i < count; i++)
 		{
-			// Particles only grow by scaleSpeed.y, and this runs once for each camera that renders
-			// the object.
+			// Particles only grow by scaleSpeed.y, once a frame however many cameras render the
+			// object.
 			particles[i].size = particles[i].size + scaleSpeed.y * Time.deltaTime;
 		}
 		

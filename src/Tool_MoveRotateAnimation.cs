@@ -32,11 +32,11 @@ public class Tool_MoveRotateAnimation : MonoBehaviour {
 		iTween.MoveTo( this.gameObject, moveParam );
 
 		Hashtable rotateParam = new Hashtable();
-		// The end rotation is read before the pose is changed to -rotateTarget.
+		// The end rotation is read before the pose is changed to the start angle minus rotateTarget.
 		rotateParam.Add( "rotation", transform.localRotation.eulerAngles + rotateTarget );
-		// Starts the object rotated back by the offset, so it swings through -rotateTarget toward
-		// the start angle plus rotateTarget.
-		gameObject.transform.localRotation = Quaternion.Euler( -rotateTarget );
+		// Starts the object rotated back by the offset from its start angle, so it swings from the
+		// start angle minus rotateTarget toward the start angle plus rotateTarget.
+		gameObject.transform.localRotation = Quaternion.Euler( transform.localRotation.eulerAngles - rotateTarget );
 		rotateParam.Add( "time", rotateTime );
 		rotateParam.Add( "islocal", true );
 		rotateParam.Add( "easetype", easeTypeRotate );

@@ -517,6 +517,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
+		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Debug

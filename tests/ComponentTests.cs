@@ -58,6 +58,18 @@ public class ComponentTests
 	}
 
 	[Fact]
+	public void TheGachaEffectSwingsAroundItsOwnStartAngle()
+	{
+		Play.Fresh("gacha");
+		GameObject effect = Object.Instantiate(Play.Root<SceneRoot_Gacha>().G5Effect);
+		effect.transform.localEulerAngles = new Vector3(0, 0, 30);
+		Host.Step(Player.Frame);
+		Assert.Equal(-150, effect.transform.localEulerAngles.z);
+		Player.Frames(0.5f);
+		Assert.InRange(effect.transform.localEulerAngles.z, 200, 210);
+	}
+
+	[Fact]
 	public void TheUVOffsetScrollsOnARawImageOrARenderersMaterial()
 	{
 		Play.Fresh();

@@ -164,6 +164,7 @@ public class HomePopUpTests
 		Assert.Equal(1, music.volume);
 		Assert.Equal(100, Play.Storage.coin);
 		Assert.Contains("100Gold獲得しました！", Play.Messages);
+		Assert.Equal(1, Play.Count("Rewarded"));
 	}
 
 	[Fact]

@@ -40,6 +40,10 @@ public class MasterTests
 		master.CheckTicketUpdate();
 		Assert.Equal(1, PlayerPrefs.GetInt("Heart"));
 		Assert.Equal(0, master.timeLeft);
+		PlayerPrefs.SetInt("Heart", 3);
+		PlayerPrefs.SetString("LastTicketUpdateTime", DateTime.Now.AddHours(-6).AddSeconds(-1).ToString("yyyy/MM/dd HH:mm:ss"));
+		master.CheckTicketUpdate();
+		Assert.Equal(3, PlayerPrefs.GetInt("Heart"));
 		master.timeLeft = 18065;
 		Assert.Equal("5:1:5", master.GetTimeLeft());
 	}

@@ -85,8 +85,13 @@ public class NetworkTests : IDisposable
 		Assert.Same(bundles[0], bundles[1]);
 		Assert.Same(bundles[0], bundles[2]);
 		Assert.True(bundles[0]);
+		NetworkManager.GetAssetBundle(url + "bundle");
 		NetworkManager.UnloadBundles();
 		Assert.False(bundles[0]);
+		NetworkManager.GetAssetBundle(url + "bundle", b => bundles.Add(b));
+		Until(() => bundles.Count == 4);
+		Assert.Equal(2, gets);
+		Assert.True(bundles[3]);
 	}
 
 	[Fact]
