@@ -197,7 +197,7 @@ public class MasterManager : Immortal<MasterManager> {
         if(isRed) {
             tMes = Red;
         }
-        GameObject newMes = (GameObject)Instantiate(tMes);
+        GameObject newMes = Instantiate(tMes);
         newMes.transform.SetParent(fp);
         newMes.transform.localScale = new Vector3(1f,1f,1f);
         newMes.transform.localPosition = new Vector3(0, 1000, 0);

@@ -36,7 +36,7 @@ public class NumberDisplay : MonoBehaviour {
 			{
 				// Subtracts the previous digit's place value, so with size 3 and 472 the remainder
 				// goes 472, 72, 2.
-				num -= (int)numAry[n-1]*(int)Mathf.Pow(10, size-n);
+				num -= numAry[n-1]*(int)Mathf.Pow(10, size-n);
 			}
 			if( size-1 == n )
 			{

@@ -210,13 +210,13 @@ public class SceneRoot_Game : SceneRootBase
         if (is3Times)
         {
             tmpStorage.AddCoin (i * 3);
-            GameObject go = (GameObject)Object.Instantiate (CoinEffect3, CoinEffect3.transform.position, CoinEffect3.transform.rotation);
+            GameObject go = Object.Instantiate (CoinEffect3, CoinEffect3.transform.position, CoinEffect3.transform.rotation);
             Destroy (go, 3.0f);
         }
         else
         {
             tmpStorage.AddCoin (i);
-            GameObject go = (GameObject)Object.Instantiate (CoinEffect1, CoinEffect1.transform.position, CoinEffect1.transform.rotation);
+            GameObject go = Object.Instantiate (CoinEffect1, CoinEffect1.transform.position, CoinEffect1.transform.rotation);
             Destroy (go, 3.0f);
         }
 
@@ -369,7 +369,7 @@ public class SceneRoot_Game : SceneRootBase
         for (int i = 0; i < 4; i ++)
         {
 
-            AnswerDirection dir = ((AnswerDirection)i);
+            AnswerDirection dir = (AnswerDirection)i;
 
             Character nearestCharacter = GetNearestCharacterByDirection (dir);
 
@@ -648,7 +648,7 @@ public class SceneRoot_Game : SceneRootBase
             //種類はランダム
             prefab = "Enemy_" + string.Format ("{0:D2}", id);
             // Every enemy in a play uses the single type chosen in _DelayInit.
-            GameObject go =(GameObject) Object.Instantiate (EnemyPrefabs[randomEnemyID]);
+            GameObject go = Object.Instantiate (EnemyPrefabs[randomEnemyID]);
             switch ((AnswerDirection)randomDirection)
             {
 
@@ -793,7 +793,7 @@ public class SceneRoot_Game : SceneRootBase
 
         friendCharacter.gameObject.SetActive (false);
 
-        RankingControll RC = (Immortal<MasterManager>.GetInstance ().gameObject.GetComponent<RankingControll> ());
+        RankingControll RC = Immortal<MasterManager>.GetInstance ().gameObject.GetComponent<RankingControll> ();
         RC.ReportScore (true, currentScore);
 
         StorageColor tmpStorage = Immortal<MasterChildBase>.GetInstance () as StorageColor;

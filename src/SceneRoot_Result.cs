@@ -52,7 +52,7 @@ public class SceneRoot_Result : SceneRootBase
 		
 		GameObject.Find("BackPanel").BroadcastMessage("ForceOutImmediate");
 		StorageColor sc =(StorageColor)Immortal<MasterChildBase>.GetInstance();
-		storage = ((StorageColor)Immortal<MasterChildBase>.GetInstance());
+		storage = (StorageColor)Immortal<MasterChildBase>.GetInstance();
 		
 		int currentMode = storage.gameMode;
 		

@@ -25,7 +25,7 @@ public class SoundManager : MonoBehaviour {
 			GameObject.Destroy(currentBGM);
 		}
 		currentBGMID = id;
-		currentBGM = GameObject.Instantiate(BGM[id]) as GameObject;
+		currentBGM = GameObject.Instantiate(BGM[id]);
 		currentBGM.transform.parent = this.gameObject.transform;
 	}
 
@@ -60,7 +60,7 @@ public class SoundManager : MonoBehaviour {
 		if ( PlayerPrefs.GetInt("isSEoff") == 1 ) {
 			return;
 		}
-		GameObject se = (GameObject)GameObject.Instantiate(SE[id]);
+		GameObject se = GameObject.Instantiate(SE[id]);
 		GameObject.Destroy( se , 5 );
 	}
 
@@ -68,7 +68,7 @@ public class SoundManager : MonoBehaviour {
 		if ( PlayerPrefs.GetInt("isBGMoff") == 1 ) {
 			return;
 		}
-		GameObject se = (GameObject)GameObject.Instantiate(Voice[id]);
+		GameObject se = GameObject.Instantiate(Voice[id]);
 		GameObject.Destroy( se , 5 );
 	}
 

@@ -19,9 +19,9 @@ public class Tool_ModelRotator : MonoBehaviour {
     void Update() {
 
         if (false == AutoRotate) return;
-        float x = (float)Speedx * Time.deltaTime;
-        float y = (float)Speedy * Time.deltaTime;
-        float z = (float)Speedz * Time.deltaTime;
+        float x = Speedx * Time.deltaTime;
+        float y = Speedy * Time.deltaTime;
+        float z = Speedz * Time.deltaTime;
         trans.Rotate(x, y, z);
     }
 
