@@ -40,19 +40,16 @@ public class FlickInput : MonoBehaviour {
 			sceneRoot.OnButtonPress(SceneRoot_Game.AnswerDirection.DOWN_RIGHT);
 		}
 
-		Vector2 fliV2 = Vector3.zero;
-		fliV2.x = v3.x;
-		fliV2.y = v3.y;
-		float absX = fliV2.x;
+		float absX = v3.x;
 		if ( 0 > absX ){absX = -absX;}
-		float absY = fliV2.y;
+		float absY = v3.y;
 		if ( 0 > absY ){absY = -absY;}
 		if ( 100 > absX && 100 > absY ){
 			return;
 		}
-		if ( 0 > fliV2.y ) {
+		if ( 0 > v3.y ) {
 			Debug.Log("DOWN");
-			if ( 0 > fliV2.x ) {
+			if ( 0 > v3.x ) {
 				Debug.Log("LEFT");
 				sceneRoot.OnButtonPress(SceneRoot_Game.AnswerDirection.DOWN_LEFT);
 			}else {
@@ -61,7 +58,7 @@ public class FlickInput : MonoBehaviour {
 			}
 		}else {
 			Debug.Log("UP");
-			if ( 0 > fliV2.x ) {
+			if ( 0 > v3.x ) {
 				Debug.Log("LEFT");
 				sceneRoot.OnButtonPress(SceneRoot_Game.AnswerDirection.UP_LEFT);
 			}else {

@@ -183,8 +183,7 @@ public class MasterManager : Immortal<MasterManager> {
         int hour = timeLeft / (3600);
         int min = (timeLeft - hour * 3600) / 60;
         int sec = timeLeft - min * 60 - hour * 3600;
-        string ret = hour + ":" + min + ":" + sec;
-        return ret;
+        return hour + ":" + min + ":" + sec;
     }
 
     public void Update() {

@@ -47,9 +47,8 @@ public class NetworkManager : MasterChildBase {
                 return;
             } else {
                 Debug.Log("Now Downloading");
-                req = new URLRequest(connectURL, error, success);
-                // Replaces the new request with the one already downloading, so the caller waits
-                // on that download instead of starting a second.
+                // The caller waits on the request already downloading instead of starting a
+                // second.
                 req = GetInstance<NetworkManager>().GetCache(url);
                 GetInstance<NetworkManager>().WaitForDownloadDone(req, error, success);
                 return;
@@ -145,8 +144,6 @@ public class NetworkManager : MasterChildBase {
 	public static string GetConnectURL (string url, Dictionary<string,string> query) {
 
 		// クエリがあったら付加し、<string, string[]> で指定されていたら、,で結合
-		string[] urlarr = url.Split (new char[]{'/'});
-		string bname = urlarr[urlarr.Length - 1];
 		string q = string.Empty;
 		if (query != null&&query.Count>0) {
 			q += "?";

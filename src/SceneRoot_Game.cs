@@ -484,8 +484,7 @@ public class SceneRoot_Game : SceneRootBase
             if (removeKeyValue >= 20)
             {
 
-                int temp = removeKeyValue / 5;
-                if (temp == 0)
+                if (removeKeyValue / 5 == 0)
                 {
                     createTime -= 0.005f;
                     if (createTime < 0.2f)
@@ -646,7 +645,6 @@ public class SceneRoot_Game : SceneRootBase
             int randomDirection = Random.Range (0, 4);
             //敵キャラ
             //種類はランダム
-            prefab = "Enemy_" + string.Format ("{0:D2}", id);
             // Every enemy in a play uses the single type chosen in _DelayInit.
             GameObject go = Object.Instantiate (EnemyPrefabs[randomEnemyID]);
             switch ((AnswerDirection)randomDirection)

@@ -51,7 +51,6 @@ public class SceneRoot_Result : SceneRootBase
 		};
 		
 		GameObject.Find("BackPanel").BroadcastMessage("ForceOutImmediate");
-		StorageColor sc =(StorageColor)Immortal<MasterChildBase>.GetInstance();
 		storage = (StorageColor)Immortal<MasterChildBase>.GetInstance();
 		
 		int currentMode = storage.gameMode;
@@ -95,7 +94,7 @@ public class SceneRoot_Result : SceneRootBase
 		}
 		maxScoreText.SetNumber(maxScore);
 		
-		currentScoreText.SetNumber(sc.currentScore);
+		currentScoreText.SetNumber(storage.currentScore);
 		
 	}
 	
@@ -169,8 +168,7 @@ public class SceneRoot_Result : SceneRootBase
 		Pop_Review.SendMessage("ForceIn");
 	}
 	public void Review(){
-		string url = string.Empty;
-		url = "https://play.google.com/store/apps/details?id=com.evderen.fliq";
+		string url = "https://play.google.com/store/apps/details?id=com.evderen.fliq";
 		Application.OpenURL(url);
 		Pop_Review.SendMessage("ForceOut");
 		RestartCountUp(500);

@@ -10,8 +10,7 @@ public class SoundManager : MonoBehaviour {
 	public	int					currentBGMID = -1;
 
 	public static SoundManager GetInstance() {
-	   SoundManager	mng = GameObject.Find("MasterManager").GetComponent<SoundManager>();
-		return mng;
+		return GameObject.Find("MasterManager").GetComponent<SoundManager>();
 	}
 	
 	public	void	StartBGM ( int id ) {

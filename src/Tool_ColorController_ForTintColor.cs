@@ -42,15 +42,11 @@ public class Tool_ColorController_ForTintColor : MonoBehaviour {
 
 	private Color ColorLerp(Color from, Color to, float rate)
 	{
-		Color result = Color.white;
-
 		float r = Mathf.Lerp(from.r, to.r, rate);
 		float g = Mathf.Lerp(from.g, to.g, rate);
 		float b = Mathf.Lerp(from.b, to.b, rate);
 		float a = Mathf.Lerp(from.a, to.a, rate);
 
-		result = new Color(r, g, b, a);
-
-		return result;
+		return new Color(r, g, b, a);
 	}
 }
