@@ -19,7 +19,7 @@ public class FlickButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
 		if ( ID != -1 ) {
 			return;
 		}
-		SceneRoot_Game sceneRoot = GameObject.Find("SceneRoot").GetComponent<SceneRoot_Game>();
+		SceneRoot_Game sceneRoot = GameObject.Find(TallenorLibCore.SceneRootObjectName).GetComponent<SceneRoot_Game>();
 	}
 
 
@@ -34,7 +34,7 @@ public class FlickButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
 		if ( ID == -1 ) {
 			return;
 		}
-		SceneRoot_Game sceneRoot = GameObject.Find("SceneRoot").GetComponent<SceneRoot_Game>();
+		SceneRoot_Game sceneRoot = GameObject.Find(TallenorLibCore.SceneRootObjectName).GetComponent<SceneRoot_Game>();
 	}
 	public void OnPointerExit(PointerEventData eventData)
 	{

@@ -22,7 +22,7 @@ public class IconButton : MonoBehaviour {
 	{
 		// Needs an object named SceneRoot in the scene, which then receives OnIconPressed with
 		// this ID.
-		GameObject.Find("SceneRoot").SendMessage("OnIconPressed", ID);
+		GameObject.Find(TallenorLibCore.SceneRootObjectName).SendMessage("OnIconPressed", ID);
 	}
 
 	public void SetLock(bool tf)

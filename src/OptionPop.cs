@@ -60,7 +60,7 @@ public class OptionPop : MonoBehaviour {
 		}
 		PlayerPrefs.SetInt("isBGMoff" , dat );
 		if ( PlayerPrefs.GetInt("isBGMoff") == 0 ) {
-			SoundManager.GetInstance().StartBGM(0);
+			SoundManager.GetInstance().StartBGM((int)StorageColor.BGM.home);
 		}else{
 			SoundManager.GetInstance().StopBGM();
 		}

@@ -94,7 +94,7 @@ public class SceneRoot_Home : SceneRootBase
 	{
 		StartCoroutine(_DelayInit());
 		
-		SoundManager.GetInstance().StartBGM(0);
+		SoundManager.GetInstance().StartBGM((int)StorageColor.BGM.home);
 	}
 	
 	public IEnumerator _DelayInit()

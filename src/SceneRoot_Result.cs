@@ -106,7 +106,7 @@ public class SceneRoot_Result : SceneRootBase
 	public IEnumerator _DelayInit()
 	{
 		
-		SoundManager.GetInstance().StartBGM(0);
+		SoundManager.GetInstance().StartBGM((int)StorageColor.BGM.home);
 		yield return new WaitForSeconds(0.1f);
 		GameObject.Find("BackPanel").BroadcastMessage("ForceIn");
 	}

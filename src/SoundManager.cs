@@ -10,7 +10,7 @@ public class SoundManager : MonoBehaviour {
 	public	int					currentBGMID = -1;
 
 	public static SoundManager GetInstance() {
-		return GameObject.Find("MasterManager").GetComponent<SoundManager>();
+		return GameObject.Find(TallenorLibCore.MasterObjectName).GetComponent<SoundManager>();
 	}
 	
 	public	void	StartBGM ( int id ) {
