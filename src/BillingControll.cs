@@ -151,10 +151,10 @@ public class BillingControll : MonoBehaviour
 		foreach (BillingTransaction _transaction in _finishedTransactions)
 		{
 			string	 				_productIdentifier					= _transaction.ProductIdentifier;
-			int						GetCointID = 0;
+			int						productID = 0;
 			for ( int i=0 ; i<m_products.Count ; i++ ) {
 				if ( _productIdentifier == m_products[i].ProductIdentifier ){
-					GetCointID = i;
+					productID = i;
 					break;
 				}
 			}
@@ -173,8 +173,8 @@ public class BillingControll : MonoBehaviour
 			if (_transactionState == eBillingTransactionState.PURCHASED
 			    && _verificationState != eBillingTransactionVerificationState.FAILED) {
 				StorageColor colMng = Immortal<MasterChildBase>.GetInstance() as StorageColor;
-				colMng.AddCoin( GetCoin[ GetCointID ] );
-				Immortal<MasterManager>.GetInstance().CallTopMessage( false , GetCoin[ GetCointID ] + "Goldを購入しました！");
+				colMng.AddCoin( GetCoin[ productID ] );
+				Immortal<MasterManager>.GetInstance().CallTopMessage( false , GetCoin[ productID ] + "Goldを購入しました！");
 			}
 			
 			

@@ -480,11 +480,11 @@ public class SceneRoot_Game : SceneRootBase
 
             // The spawn interval shrinks by 0.005 s per spawn while fewer than 140 enemies have
             // spawned, with a floor of 0.2 s. Starting from 1.0 s, 100 spawns leaves 0.5 s.
-            int removeKeyValue = currentCreatedCharacterNum / 10;
-            if (removeKeyValue >= 20)
+            int level = currentCreatedCharacterNum / 10;
+            if (level >= 20)
             {
 
-                if (removeKeyValue / 5 == 0)
+                if (level / 5 == 0)
                 {
                     createTime -= 0.005f;
                     if (createTime < 0.2f)
@@ -494,7 +494,7 @@ public class SceneRoot_Game : SceneRootBase
                 }
 
             }
-            else if (removeKeyValue <= 13)
+            else if (level <= 13)
             {
 
                 createTime -= 0.005f;
@@ -566,41 +566,41 @@ public class SceneRoot_Game : SceneRootBase
     public void CreateCharacter(bool isFriend, int id)
     {
 
-        // Every call counts toward the difficulty key, the friend spawn included. Speed and wait
+        // Every call counts toward the difficulty level, the friend spawn included. Speed and wait
         // are reset first and then rebuilt from the count, so they never build up across calls.
         currentCreatedCharacterNum++;
 
         moveSpeed = 300;
         waitTime = 0.35f;
 
-        int removeKeyValue = currentCreatedCharacterNum / 10;
-        if (removeKeyValue >= 20)
+        int level = currentCreatedCharacterNum / 10;
+        if (level >= 20)
         {
             moveSpeed += 200;
             waitTime -= 0.4f;
 
-            removeKeyValue -= 10;
-            removeKeyValue /= 5;
+            level -= 10;
+            level /= 5;
 
-            moveSpeed += removeKeyValue * 1;
-            waitTime -= removeKeyValue * 0.01f;
+            moveSpeed += level * 1;
+            waitTime -= level * 0.01f;
 
         }
-        else if (removeKeyValue >= 5 && removeKeyValue <= 13)
+        else if (level >= 5 && level <= 13)
         {
 
             moveSpeed += 100;
             waitTime -= 0.2f;
 
-            removeKeyValue -= 5;
-            moveSpeed += removeKeyValue * 10;
-            waitTime -= removeKeyValue * 0.02f;
+            level -= 5;
+            moveSpeed += level * 10;
+            waitTime -= level * 0.02f;
 
         }
         else
         {
-            moveSpeed += removeKeyValue * 20;
-            waitTime -= removeKeyValue * 0.04f;
+            moveSpeed += level * 20;
+            waitTime -= level * 0.04f;
 
 
         }
@@ -608,8 +608,8 @@ public class SceneRoot_Game : SceneRootBase
 
 
 
-        // Caps that apply to every branch: movement is at most 400 and the pause is at most 0 s
-        // below 0.05 s, never shorter.
+        // Caps that apply to every branch: movement is at most 400 and the pause is never shorter
+        // than 0.05 s.
         if (moveSpeed > 400)
         {
             moveSpeed = 400;
@@ -692,10 +692,10 @@ public class SceneRoot_Game : SceneRootBase
 
         // All enemies on screen are erased, so a continue resumes on an empty field.
         GameObject[] enemys = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach (GameObject GE in enemys)
+        foreach (GameObject enemy in enemys)
         {
 
-            GE.GetComponent<Character> ().EraseCharacter ();
+            enemy.GetComponent<Character> ().EraseCharacter ();
         }
 
         isInGame = false;
